@@ -115,6 +115,8 @@ namespace ImageViewer
         private void OnDetail(object sender, RoutedEventArgs ea)
         {
             // スクリーン1に画像をセット
+            screen1.Visibility = Visibility.Visible;
+            screen2.Visibility = Visibility.Hidden;
             ((ContentControl)screen1.Child).Content = (Photo)imageList.SelectedItem;
             firstImage = true;
 
