@@ -114,6 +114,32 @@ namespace ImageViewer.Tests
             });
         }
 
+        [Fact]
+        public void EachTransitionPlaysUnderTheHideScreen()
+        {
+            string folder = Folders.Make("a.png", "b.png");
+
+            Wpf.Run(() =>
+            {
+                MainWindow window = Open(folder);
+                Click(window.detail);
+
+                for (int transition = 0; transition < window.trans.Items.Count; transition++)
+                {
+                    window.trans.SelectedIndex = transition;
+                    int next = 1 - window.imageList.SelectedIndex;
+                    (next == 1 ? ComponentCommands.MoveRight : ComponentCommands.MoveLeft).Execute(null, window);
+
+                    Assert.Equal(next, window.imageList.SelectedIndex);
+                    // 描画順はZIndex、同じなら子の順
+                    Assert.Same(window.hideScreen, window.stage.Children.Cast<UIElement>().OrderBy(Panel.GetZIndex).Last());
+                }
+
+                // アニメーションはまだ終わらないので、ディゾルブ2のグリッドが残っている
+                Assert.Single(window.hideScreen.Children.OfType<DisolveGrid>());
+            });
+        }
+
         /// <summary>
         /// ウィンドウを作り、フォルダを選択する
         /// </summary>
