@@ -91,8 +91,8 @@ namespace ImageViewer
         /// <returns>画像オブジェクト</returns>
         private BitmapImage GetImage(string filename)
         {
-            string namespace_ = string.Format("/{0};component/Icons/", typeof(FolderTree).Assembly.GetName().Name);
-            Uri uri = new Uri(namespace_ + filename + ".ico", UriKind.RelativeOrAbsolute);
+            string iconFolder = string.Format("/{0};component/Icons/", typeof(FolderTree).Assembly.GetName().Name);
+            Uri uri = new Uri(iconFolder + filename + ".ico", UriKind.RelativeOrAbsolute);
             return new BitmapImage(uri);
         }
 
@@ -106,34 +106,34 @@ namespace ImageViewer
             // ドライブを列挙する
             foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
-                string imageUri = string.Empty;
+                string iconName = string.Empty;
 
                 // 表示に使用するアイコンのファイル名を取得する
                 switch (drive.DriveType)
                 {
                     case DriveType.Removable:
-                        imageUri = "floppy";
+                        iconName = "floppy";
                         break;
                     case DriveType.CDRom:
-                        imageUri = "cd";
+                        iconName = "cd";
                         break;
                     case DriveType.Fixed:
-                        imageUri = "harddisk";
+                        iconName = "harddisk";
                         break;
                     case DriveType.Network:
-                        imageUri = "network";
+                        iconName = "network";
                         break;
                     case DriveType.Ram:
-                        imageUri = "ramdisk";
+                        iconName = "ramdisk";
                         break;
                     case DriveType.Unknown:
-                        imageUri = "unknown";
+                        iconName = "unknown";
                         break;
                 }
 
                 // ルート要素の作成
                 StackPanel stackPanelRoot = new StackPanel() { Orientation = Orientation.Horizontal };
-                stackPanelRoot.Children.Add(new Image() { Source = GetImage(imageUri) });
+                stackPanelRoot.Children.Add(new Image() { Source = GetImage(iconName) });
                 stackPanelRoot.Children.Add(new TextBlock() { Text = drive.ToString(), Margin = new Thickness(5, 0, 0, 0) });
                 TreeViewItem treeItemRoot = new TreeViewItem() { Margin = new Thickness(0, 2, 0, 2) };
                 treeItemRoot.Tag = drive.RootDirectory;

@@ -48,8 +48,8 @@ namespace ImageViewer.Properties
         /// <returns>アイコンオブジェクト</returns>
         private static Icon GetIcon(string filename)
         {
-            string namespace_ = string.Format("/{0};component/Icons/", typeof(Resources).Assembly.GetName().Name);
-            Uri uri = new Uri(namespace_ + filename + ".ico", UriKind.Relative);
+            string iconFolder = string.Format("/{0};component/Icons/", typeof(Resources).Assembly.GetName().Name);
+            Uri uri = new Uri(iconFolder + filename + ".ico", UriKind.Relative);
             return new Icon(Application.GetResourceStream(uri).Stream);
         }
     }
