@@ -117,7 +117,7 @@ namespace ImageViewer
             // スクリーン1に画像をセット
             screen1.Visibility = Visibility.Visible;
             screen2.Visibility = Visibility.Hidden;
-            ((ContentControl)screen1.Child).Content = (Photo)imageList.SelectedItem;
+            ((ContentControl)screen1.Child).Content = imageList.SelectedItem;
             firstImage = true;
 
             detailMode = true;
@@ -475,7 +475,7 @@ namespace ImageViewer
                     hideScreen.Visibility = Visibility.Visible;
                     DisolveGrid dgrid = new DisolveGrid(DisolveNum);
                     hideScreen.Children.Add(dgrid);
-                    Int32Animation i = new Int32Animation(0, 25 * 25, duration);
+                    Int32Animation i = new Int32Animation(0, DisolveNum * DisolveNum, duration);
                     i.Completed += (s, e) =>
                     {
                         hideScreen.Visibility = Visibility.Hidden;
